@@ -362,16 +362,19 @@ public class InGameProceduleScript : MonoBehaviour {
 				// mainChracterNumber must be a valid index into the array, and Start sets it to 0.
 				mainChracterPrefab[mainChracterNumber].SetActive(true);
 				mainCharacterSet = true;
+				gameObject.SendMessage("GetMainCharater", mainChracterPrefab[mainChracterNumber], SendMessageOptions.DontRequireReceiver);
 			}
 			// mainCharacterSet has just been set above, so the client is always activated
 			// alongside the main character.
 			if(mainCharacterSet){
 				clientChracterPrefab[clientChracterNumber].SetActive(true);
 				clientChracterSet = true;
+				gameObject.SendMessage("GetClientCharater", clientChracterPrefab[clientChracterNumber], SendMessageOptions.DontRequireReceiver);
 			}
 		}else{
 			mainChracterPrefab[mainChracterNumber].SetActive(true);
 			mainCharacterSet = true;
+			gameObject.SendMessage("GetMainCharater", mainChracterPrefab[mainChracterNumber], SendMessageOptions.DontRequireReceiver);
 		}
 	}//end ActionSetup
 

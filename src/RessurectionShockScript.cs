@@ -16,6 +16,7 @@ public class RessurectionShockScript : MonoBehaviour {
 	void Start ()
 	{
 		_igps = transform.parent.GetComponent<InGameProceduleScript> ();
+		overallDamage = weaponDamage;
 	}
 
 	void OnTriggerEnter (Collider col)
