@@ -43,7 +43,7 @@ public static class GameHost {
 			panel.SetActive(command == "open");
 			return "";
 		case "hit":
-			GameObject target = GameObject.Find(name), other = GameObject.Find(words[2]);
+			GameObject target = Touchable(name), other = Touchable(words[2]);
 			if (target == null || other == null) return "no active object named " + (target == null ? name : words[2]);
 			Host.Contact(target, other);
 			return "";
@@ -89,6 +89,11 @@ public static class GameHost {
 		if (int.TryParse(word, NumberStyles.Integer, CultureInfo.InvariantCulture, out i)) return i;
 		if (float.TryParse(word, NumberStyles.Float, CultureInfo.InvariantCulture, out f)) return f;
 		return word;
+	}
+
+	// The first active object of that name whose collider is on.
+	static GameObject Touchable(string name) {
+		return Host.SceneObjects().Find(go => go.name == name && go.activeInHierarchy && (go.collider == null || go.collider.enabled));
 	}
 
 	public static GameObject FindAny(string name) {

@@ -125,6 +125,8 @@ public class AIControlScript : MonoBehaviour {
 		}
 		_aiState = AIState.Dead;
 		dashNow = false;
+		// Nothing touches a dead monster any more.
+		collider.enabled = false;
 		gameMaster.SendMessage("DecreaseNumberOfMob", SendMessageOptions.DontRequireReceiver);
 		gameMaster.SendMessage("RecordKills", SendMessageOptions.DontRequireReceiver);
 		gameMaster.SendMessage("RecordScoreFormMonsterKilling", score, SendMessageOptions.DontRequireReceiver);

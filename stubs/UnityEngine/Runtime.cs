@@ -79,7 +79,9 @@ namespace UnityEngine {
 		// Forgets what was read, so that the file is read again (a new run).
 		public static void Reload() { _values = null; }
 
+		// A null key saves nothing.
 		static void Set(string key, object value) {
+			if (key == null) return;
 			values[key] = JsonSerializer.SerializeToElement(value);
 			File.WriteAllText(path, JsonSerializer.Serialize(values));
 		}

@@ -1,0 +1,49 @@
+// Helpers for the tests: a fresh run of the game on its own prefs file, driven through the same
+// host calls as the example's commands.
+using System;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public class TestGame : IDisposable {
+	public readonly string prefs = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N") + ".json");
+
+	public TestGame() { GameHost.Start(prefs); }
+
+	public string Do(params string[] commands) {
+		string answer = "";
+		foreach (string c in commands) answer += GameHost.Execute(c);
+		return answer;
+	}
+
+	public string Screen() { return GameHost.Screen(); }
+
+	public static GameObject Find(string name) { return GameHost.FindAny(name); }
+
+	public static T Get<T>(string name) where T : Component { return Find(name).GetComponent<T>(); }
+
+	public static object Field(object target, string field) {
+		return target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(target);
+	}
+
+	public static void SetField(object target, string field, object value) {
+		target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
+	}
+
+	// From the logo through the notice to the main page.
+	public void ToMainPage() { Do("wait 3", "send Notice OnLoadLevelImmediately", "wait 0.2"); }
+
+	// From the main page's start button to the first stage's play.
+	public void ToStagePlay() {
+		ToMainPage();
+		Do("send StartBtn CheckGameCoin", "wait 5");
+	}
+
+	public void Dispose() {
+		Host.Reset();
+		File.Delete(prefs);
+	}
+}
