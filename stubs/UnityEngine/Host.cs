@@ -113,7 +113,7 @@ namespace UnityEngine {
 			}
 			Input.pressed = null;
 			foreach (AsyncOperation load in loads.ToArray()) {
-				load.progress = Math.Min(1f, load.progress + 0.45f);
+				load.progress = Math.Min(1f, load.progress + 0.25f);
 				if (load.progress >= 0.9f) {
 					load.progress = 1f;
 					load.isDone = true;
