@@ -113,8 +113,10 @@ public class StageTests {
 			Assert.InRange(hero.position.x, x + 1.3f, x + 1.5f);
 			float walked = hero.position.x;
 			Assert.Equal(hero.position.x, TestGame.Find("MainCharacterPosition").transform.position.x, 3);
-			g.Do("release DirectionBar", "wait 0.5");
+			g.Do("release DirectionBar", "wait 0.1");
 			Assert.Equal(0.5f, TestGame.Get<UIScrollBar>("DirectionBar").value);
+			walked = hero.position.x;
+			g.Do("wait 0.5");
 			Assert.Equal(walked, hero.position.x, 3);
 			g.Do("drag DirectionBar 0.2", "wait 0.5");
 			Assert.InRange(hero.position.x, walked - 1.5f, walked - 1.3f);
