@@ -19,6 +19,18 @@ public static partial class Scenes {
 
 	static float[] Floats(params float[] values) { return values; }
 
+	// A character that weapons can touch, with its health and floating HP bar.
+	static GameObject Character(GameObject go, string tag, HealthForNGUIScript.TypeOfChar type, GameObject hpBar, GameObject damageLabel) {
+		go.tag = tag;
+		go.AddComponent<BoxCollider>();
+		HealthForNGUIScript health = go.AddComponent<HealthForNGUIScript>();
+		health._typeOfChar = type;
+		health.maxHP = 100f;
+		health.hpBar = hpBar.GetComponent<UISlider>();
+		health.damageLabel = damageLabel.GetComponent<UILabel>();
+		return go;
+	}
+
 	public static void Stage() {
 		GameObject hpBar = Prefab("HPBar");
 		hpBar.AddComponent<UISlider>();
@@ -91,14 +103,7 @@ public static partial class Scenes {
 		};
 
 		procedure.mainChracterPrefab = new GameObject[] { Hero(hpBar, damageLabel, obstacle) };
-		GameObject client = At(Make("Client", null, false), 24f, 0f, 2.5f);
-		client.tag = "ClientCharacter";
-		client.AddComponent<BoxCollider>();
-		HealthForNGUIScript clientHealth = client.AddComponent<HealthForNGUIScript>();
-		clientHealth._typeOfChar = HealthForNGUIScript.TypeOfChar.ClientCharacter;
-		clientHealth.maxHP = 100f;
-		clientHealth.hpBar = hpBar.GetComponent<UISlider>();
-		clientHealth.damageLabel = damageLabel.GetComponent<UILabel>();
+		GameObject client = Character(At(Make("Client", null, false), 24f, 0f, 2.5f), "ClientCharacter", HealthForNGUIScript.TypeOfChar.ClientCharacter, hpBar, damageLabel);
 		HealingByInstantItemScript clientHealing = client.AddComponent<HealingByInstantItemScript>();
 		clientHealing.effect = Effect("ClientTakenEffect", client);
 		clientHealing.effect_healing = Effect("ClientHealingEffect", client);
@@ -159,8 +164,7 @@ public static partial class Scenes {
 	}
 
 	static GameObject Monster(string name, int kind, GameObject hpBar, GameObject damageLabel) {
-		GameObject m = Prefab(name, "Enemy");
-		m.AddComponent<BoxCollider>();
+		GameObject m = Character(Prefab(name), "Enemy", HealthForNGUIScript.TypeOfChar.EnemyCharacter, hpBar, damageLabel);
 		AIControlScript ai = m.AddComponent<AIControlScript>();
 		ai.score = (kind + 1) * 10;
 		AIBalancingScript balancing = m.AddComponent<AIBalancingScript>();
@@ -173,11 +177,6 @@ public static partial class Scenes {
 		MonsterBalancerScript monsterBalancer = m.AddComponent<MonsterBalancerScript>();
 		monsterBalancer.intervals = Floats(1.5f, 1.4f, 1.3f, 1.2f, 1.1f, 1f);
 		monsterBalancer.intervalRanges = Floats(0.5f, 0.5f, 0.4f, 0.4f, 0.3f, 0.3f);
-		HealthForNGUIScript health = m.AddComponent<HealthForNGUIScript>();
-		health._typeOfChar = HealthForNGUIScript.TypeOfChar.EnemyCharacter;
-		health.maxHP = 100f;
-		health.hpBar = hpBar.GetComponent<UISlider>();
-		health.damageLabel = damageLabel.GetComponent<UILabel>();
 		m.AddComponent<EnemyBlockControlScript>().blockArea = Make("BlockArea", m).AddComponent<BoxCollider>();
 		m.AddComponent<EffectControlScript>().isAI = true;
 		DashEffectScript dash = m.AddComponent<DashEffectScript>();
@@ -214,14 +213,7 @@ public static partial class Scenes {
 	}
 
 	static GameObject Hero(GameObject hpBar, GameObject damageLabel, GameObject obstacle) {
-		GameObject hero = At(Make("Hero", null, false), 25f, 0f, 2.5f);
-		hero.tag = "Player";
-		hero.AddComponent<BoxCollider>();
-		HealthForNGUIScript health = hero.AddComponent<HealthForNGUIScript>();
-		health._typeOfChar = HealthForNGUIScript.TypeOfChar.MainCharacter;
-		health.maxHP = 100f;
-		health.hpBar = hpBar.GetComponent<UISlider>();
-		health.damageLabel = damageLabel.GetComponent<UILabel>();
+		GameObject hero = Character(At(Make("Hero", null, false), 25f, 0f, 2.5f), "Player", HealthForNGUIScript.TypeOfChar.MainCharacter, hpBar, damageLabel);
 		hero.AddComponent<CharacterControlScript>();
 		hero.AddComponent<EffectControlScript>();
 		hero.AddComponent<SkillRockWaveScript>();

@@ -117,6 +117,10 @@ public class MainPageTests {
 			EncryptedPlayerPrefs.SetInt("myFinalLevel", 1);
 			g.ToMainPage();
 			Assert.Contains("NewEquipment: New equipment unlocked!", g.Screen());
+			g.Do("open EquipmentShop", "wait 0.1", "send ShieldTab OnClick");
+			Assert.NotNull(GameObject.Find("Shield1Btn"));
+			Assert.DoesNotContain("Shield1UnlockAt", g.Screen());
+			Assert.True(TestGame.Find("Weapon2Locked").activeSelf);
 			g.Do("send EquipmentUnlockNotifier OnMakeUnlockNOtificationSeen");
 			Assert.DoesNotContain("NewEquipment", g.Screen());
 			GameHost.Start(g.prefs);

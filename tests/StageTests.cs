@@ -187,9 +187,16 @@ public class StageTests {
 			InstantItemPropertyScript items = TestGame.Get<InstantItemPropertyScript>("GameMaster");
 			items.probOfHealingPotionInEachStage[0] = 9999;
 			items.probOfDecreasingCoolTimePotionInEachStage[0] = 9999;
-			items.probOfMakingObstaclesPotionInEachStage[0] = 9999;
+			items.probOfMakingObstaclesPotionInEachStage[0] = -1;
 			Kill(g, "Footman(Clone)");
 			g.Do("wait 0.1");
+			Assert.Null(TestGame.Find("ObstaclePotion(Clone)"));
+			items.probOfHealingPotionInEachStage[0] = -1;
+			items.probOfDecreasingCoolTimePotionInEachStage[0] = -1;
+			items.probOfMakingObstaclesPotionInEachStage[0] = 9999;
+			Kill(g, "Footman(Clone)");
+			Assert.Single(Host.SceneObjects(), go => go.name == "HealingPotion(Clone)");
+			Assert.Single(Host.SceneObjects(), go => go.name == "ObstaclePotion(Clone)");
 			GameObject[] coins = Host.SceneObjects().Where(go => go.name.StartsWith("Coin") && go.name.EndsWith("(Clone)")).ToArray();
 			Assert.NotEmpty(coins);
 			int gold = coins[0].GetComponent<CoinScript>().amountOfGold;
