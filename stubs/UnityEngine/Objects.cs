@@ -37,17 +37,11 @@ namespace UnityEngine {
 			Dictionary<object, object> map = new Dictionary<object, object>();
 			GameObject copy = Host.CloneTree(source, map);
 			copy.name = source.name + "(Clone)";
-			copy.transform.parent = null;
 			copy.transform.position = position;
 			copy.transform.rotation = rotation;
 			Host.Remap(map);
 			Host.Wake(copy);
 			return (Object)map[original];
-		}
-
-		public static Object Instantiate(Object original) {
-			Transform t = original is Component ? ((Component)original).transform : ((GameObject)original).transform;
-			return Instantiate(original, t.position, t.rotation);
 		}
 
 		public static void Destroy(Object obj) { Host.ScheduleDestroy(obj, 0f); }
@@ -62,8 +56,6 @@ namespace UnityEngine {
 		bool _activeSelf = true;
 		public string tag = "Untagged";
 		public readonly Transform transform;
-
-		public GameObject() : this("New Game Object") { }
 
 		public GameObject(string name) {
 			this.name = name;

@@ -11,7 +11,6 @@ namespace UnityEngine {
 	public static class Time {
 		public static float timeScale = 1f;
 		public static float deltaTime { get { return Host.step * timeScale; } }
-		public static float time { get { return (float)Host.time; } }
 	}
 
 	public enum KeyCode {
@@ -135,7 +134,6 @@ namespace UnityEngine {
 		public readonly GameObject gameObject;
 		public Collision(GameObject other) { gameObject = other; }
 		public Collider collider { get { return gameObject.collider; } }
-		public Transform transform { get { return gameObject.transform; } }
 	}
 
 	public class Texture : Object { }
