@@ -5,7 +5,6 @@ using System;
 using System.Collections.Generic;
 
 public class StoreProduct {
-	public string id;
 	public string price;
 }
 
@@ -17,8 +16,7 @@ public static class Store {
 		{ "add_coin_500000", "$19.99" },
 	};
 	static bool answerPaid;
-	public static bool isConnected;
-	public static readonly List<string> purchases = new List<string>();
+	static bool isConnected;
 
 	public static void Connect(Action onConnected) {
 		isConnected = true;
@@ -28,13 +26,11 @@ public static class Store {
 	public static StoreProduct GetProduct(string id) {
 		if (!isConnected || !prices.ContainsKey(id)) return null;
 		StoreProduct p = new StoreProduct();
-		p.id = id;
 		p.price = prices[id];
 		return p;
 	}
 
 	public static void Purchase(string id, Action<string, bool> onAnswer) {
-		purchases.Add(id);
 		onAnswer(id, answerPaid);
 	}
 

@@ -29,10 +29,6 @@ public class TestGame : IDisposable {
 		return target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(target);
 	}
 
-	public static void SetField(object target, string field, object value) {
-		target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
-	}
-
 	// From the logo through the notice to the main page.
 	public void ToMainPage() { Do("wait 3", "send Notice OnLoadLevelImmediately", "wait 0.2"); }
 

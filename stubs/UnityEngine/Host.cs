@@ -19,7 +19,6 @@ namespace UnityEngine {
 		internal static bool building;
 		internal static int frame;
 		internal static double time;
-		public static readonly List<string> errors = new List<string>();
 		public static string scene { get; private set; }
 
 		public static void Register(string sceneName, Action builder) { builders[sceneName] = builder; }
@@ -30,7 +29,6 @@ namespace UnityEngine {
 			frame = 0;
 			time = 0;
 			scene = null;
-			errors.Clear();
 			Time.timeScale = 1f;
 			Input.pressed = null;
 			Application.openedURLs.Clear();
@@ -178,9 +176,7 @@ namespace UnityEngine {
 		}
 
 		static void Report(Component target, string methodName, Exception e) {
-			string text = target.GetType().Name + "." + methodName + " on " + target.gameObject.name + ": " + e.GetType().Name + ": " + e.Message;
-			errors.Add(text);
-			Console.Error.WriteLine("error: " + text);
+			Console.Error.WriteLine("error: " + target.GetType().Name + "." + methodName + " on " + target.gameObject.name + ": " + e.GetType().Name + ": " + e.Message);
 		}
 
 		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine) {

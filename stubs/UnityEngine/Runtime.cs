@@ -133,7 +133,6 @@ namespace UnityEngine {
 	public class Collision {
 		public readonly GameObject gameObject;
 		public Collision(GameObject other) { gameObject = other; }
-		public Collider collider { get { return gameObject.collider; } }
 	}
 
 	public class Texture : Object { }
