@@ -15,6 +15,7 @@ public static class GameHost {
 		AndroidPopUp.open = null;
 		AndroidNotificationManager.scheduled.Clear();
 		SA_Singleton<GooglePlayManager>.instance.submittedScores.Clear();
+		SA_Singleton<GooglePlayManager>.instance.resetLeaderboards.Clear();
 		GooglePlayConnection.state = GPConnectionState.STATE_DISCONNECTED;
 		Store.AnswerPaidForTest(false);
 		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
@@ -43,6 +44,7 @@ public static class GameHost {
 			panel.SetActive(command == "open");
 			return "";
 		case "hit":
+			Host.StartPending();
 			GameObject target = Touchable(name), other = Touchable(words[2]);
 			if (target == null || other == null) return "no active object named " + (target == null ? name : words[2]);
 			Host.Contact(target, other);
@@ -65,7 +67,12 @@ public static class GameHost {
 			return "";
 		case "answer":
 			if (AndroidPopUp.open == null) return "no dialog is open";
+			if (!Enum.IsDefined(typeof(AndroidDialogResult), name ?? "")) return "answer one of " + string.Join(", ", Enum.GetNames(typeof(AndroidDialogResult)));
 			AndroidPopUp.open.Answer(name);
+			return "";
+		case "offline":
+		case "online":
+			Application.internetReachability = command == "online" ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable;
 			return "";
 		case "screen":
 			return Screen();
@@ -74,8 +81,9 @@ public static class GameHost {
 	}
 
 	// A touch on a button: the message goes to the active object of that name, unless its collider
-	// is switched off.
+	// is switched off. As in the engine, the pending Starts run before the frame's input.
 	static string Touch(string name, string message, object value) {
+		Host.StartPending();
 		GameObject go = GameObject.Find(name);
 		if (go == null) return "no active object named " + name;
 		if (go.collider != null && !go.collider.enabled) return name + " can't be touched now";
@@ -112,6 +120,7 @@ public static class GameHost {
 		foreach (string[] n in AndroidNotificationManager.scheduled) screen.Append("\nnotification: " + n[0] + " - " + n[1] + " in " + n[2] + " s");
 		foreach (string url in Application.openedURLs) screen.Append("\nopened: " + url);
 		foreach (string score in SA_Singleton<GooglePlayManager>.instance.submittedScores) screen.Append("\nscore submitted: " + score);
+		foreach (string board in SA_Singleton<GooglePlayManager>.instance.resetLeaderboards) screen.Append("\nleaderboard reset: " + board);
 		return screen.ToString();
 	}
 

@@ -298,7 +298,7 @@ public static partial class Scenes {
 		GameObject btnLabel = Label("ItemPurchaseBtnText", manager.purchaseBtn).gameObject;
 		manager.selectedItemObj = Item("ItemSword", ItemInfoScript.ItemKind.Weapon, 10, "Sword", "Raises your attack.", 10f, 0.1f, 3, "Upgrade", shop, btnLabel);
 		Item("ItemArmor", ItemInfoScript.ItemKind.Armor, 11, "Armor", "Lowers the damage you take.", 20f, 0.1f, 3, "Upgrade", shop, btnLabel);
-		Item("ItemPotion", ItemInfoScript.ItemKind.HPPotion, 12, "HP Potion", "Recovers HP in a pinch.", 100f, 0.3f, 5, "Buy", shop, btnLabel);
+		Item("ItemPotion", ItemInfoScript.ItemKind.HPPotion, 12, "HP Potion", "Recovers HP in a pinch.", 100f, 0.25f, 5, "Buy", shop, btnLabel);
 	}
 
 	static GameObject Item(string id, ItemInfoScript.ItemKind kind, int number, string name, string explanation, float basic, float bonus, int maxLevel, string btnName, GameObject shop, GameObject btnLabel) {

@@ -276,6 +276,8 @@ public class ItemInfoScript : MonoBehaviour
 	{
 		string keyName	= 	EncryptedPlayerPrefs.GetInt("selectedCharNum").ToString("00")
 						+	itemNumber.ToString("00") + "Level";
+		if(_itemKind == ItemKind.HPPotion)
+			keyName	=	itemNumber.ToString("00") + "Quantity";
 				
 		if(EncryptedPlayerPrefs.GetInt(keyName) >= maxinumLevel - 1)
 		{

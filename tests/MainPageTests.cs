@@ -91,19 +91,23 @@ public class MainPageTests {
 			Assert.Contains("Weapon2UnlockAt: Stage 3", g.Screen());
 			Assert.Equal("no active object named Weapon2Btn", g.Do("send Weapon2Btn OnClick"));
 
-			g.Do("send Weapon1Btn OnClick", "wait 0.1");
+			EncryptedPlayerPrefs.SetInt("totalAmountOfGold", 100);
+			g.Do("send Weapon1Btn OnClick", "wait 0.5");
+			Assert.Equal(100, GamerAssetScript.coins);
+			Assert.Contains("NoticeOfLackOfGoldText: Not enough gold.", g.Screen());
+			Assert.NotEqual("purchased", EncryptedPlayerPrefs.GetString("Weapon001PurchaseState"));
+
+			EncryptedPlayerPrefs.SetInt("totalAmountOfGold", 1500);
+			g.Do("send NoticeOfLackOfGoldOk OnClick", "send Weapon1Btn OnClick", "wait 0.1");
 			Assert.Equal(1000, GamerAssetScript.coins);
 			Assert.Equal("purchased", EncryptedPlayerPrefs.GetString("Weapon001PurchaseState"));
 			Assert.Equal(1, EncryptedPlayerPrefs.GetInt("Weapon"));
 			Assert.Contains("Weapon1Equipped: Equipped", g.Screen());
 			Assert.DoesNotContain("Weapon0Equipped", g.Screen());
 			Assert.Contains("MissionBadgeCount: 1", g.Screen());
-
-			EncryptedPlayerPrefs.SetInt("totalAmountOfGold", 100);
-			g.Do("send ShieldTab OnClick", "send Shield1Btn OnClick", "wait 0.5");
-			Assert.Equal(100, GamerAssetScript.coins);
-			Assert.Contains("NoticeOfLackOfGoldText: Not enough gold.", g.Screen());
-			Assert.NotEqual("purchased", EncryptedPlayerPrefs.GetString("Shield001PurchaseState"));
+			g.Do("send ShieldTab OnClick", "wait 0.1");
+			Assert.Contains("Shield1UnlockAt: Stage 2", g.Screen());
+			Assert.DoesNotContain("Weapon1Equipped", g.Screen());
 
 			g.ToStagePlay();
 			Assert.True(TestGame.Find("HeroWeapon1").activeSelf);
@@ -176,6 +180,13 @@ public class MainPageTests {
 			Assert.Contains("ItemPurchaseBtnText: Max Level", g.Screen());
 			Assert.Equal("ItemPurchaseBtn can't be touched now", g.Do("send ItemPurchaseBtn OnClick"));
 			Assert.Equal(2, EncryptedPlayerPrefs.GetInt("0011Level"));
+
+			// A potion counts its quantity, and its top is the same rule.
+			g.Do("send Options ShowMeTheMoney", "send ItemPotion OnClick", "wait 0.1");
+			for (int i = 0; i < 4; i++) g.Do("send ItemPurchaseBtn OnClick", "wait 0.1");
+			Assert.Equal(4, EncryptedPlayerPrefs.GetInt("12Quantity"));
+			Assert.Contains("ItemPurchaseBtnText: Max Quantity", g.Screen());
+			Assert.Equal("ItemPurchaseBtn can't be touched now", g.Do("send ItemPurchaseBtn OnClick"));
 		}
 	}
 

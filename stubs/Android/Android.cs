@@ -68,11 +68,18 @@ public class AndroidRateUsPopUp : AndroidPopUp {
 		AndroidRateUsPopUp p = new AndroidRateUsPopUp();
 		p.title = title;
 		p.message = message;
+		p.url = url;
 		open = p;
 		return p;
 	}
 
-	protected override object Result(string answer) { return answer; }
+	string url;
+
+	// Rating opens the address it was given, as the plug-in does.
+	protected override object Result(string answer) {
+		if (answer == "RATED") Application.OpenURL(url);
+		return answer;
+	}
 }
 
 public static class AndroidNativeUtility {

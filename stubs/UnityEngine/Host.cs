@@ -83,12 +83,7 @@ namespace UnityEngine {
 		public static void Frame() {
 			frame++;
 			time += Time.deltaTime;
-			foreach (Behaviour b in Behaviours()) {
-				if (!b.started && b.awoken && b.enabled && b.gameObject.running && !b.destroyed) {
-					b.started = true;
-					Invoke(b, "Start", null, false);
-				}
-			}
+			StartPending();
 			foreach (Behaviour b in Behaviours()) {
 				if (b.started && b.enabled && b.gameObject.running && !b.destroyed) Invoke(b, "FixedUpdate", null, false);
 			}
@@ -117,6 +112,17 @@ namespace UnityEngine {
 					load.isDone = true;
 					Load(load.scene);
 					return;
+				}
+			}
+		}
+
+		// Start for the behaviours that run and have not started yet; the host also calls it before a
+		// touch or a contact, as the engine starts them before the frame's input.
+		public static void StartPending() {
+			foreach (Behaviour b in Behaviours()) {
+				if (!b.started && b.awoken && b.enabled && b.gameObject.running && !b.destroyed) {
+					b.started = true;
+					Invoke(b, "Start", null, false);
 				}
 			}
 		}
