@@ -114,7 +114,7 @@ public static partial class Scenes {
 		Make("DirectionBar", joypad).AddComponent<UIScrollBar>().gameObject.AddComponent<DirectionBarScript>();
 		Button("AttackBtn", joypad, procedure.mainChracterPrefab[0], "OnAttack");
 		Button("PauseBtn", joypad, gm, "ActionPause");
-		Button("Skill01Button", joypad);
+		Button("Skill01Button", joypad, procedure.mainChracterPrefab[0], "FireRockWave");
 		procedure.joypadGUI = joypad;
 		procedure.pauseGUI = Make("PauseMenu");
 		Label("PausedText", procedure.pauseGUI, "Paused");
@@ -216,7 +216,7 @@ public static partial class Scenes {
 		GameObject hero = Character(At(Make("Hero", null, false), 25f, 0f, 2.5f), "Player", HealthForNGUIScript.TypeOfChar.MainCharacter, hpBar, damageLabel);
 		hero.AddComponent<CharacterControlScript>();
 		hero.AddComponent<EffectControlScript>();
-		hero.AddComponent<SkillRockWaveScript>();
+		hero.AddComponent<SkillRockWaveScript>().rockWave = RockWave();
 		hero.AddComponent<DecreasingCooltimeByInstantItemScript>().effect = Effect("CoolTimeEffect", hero);
 		HealingByInstantItemScript healing = hero.AddComponent<HealingByInstantItemScript>();
 		healing.effect = Effect("TakenEffect", hero);
@@ -242,6 +242,22 @@ public static partial class Scenes {
 		sword.weaponDamage = 50f;
 		sword.weaponKind = "Sword";
 		return hero;
+	}
+
+	// The hero's skill: a wave that hurts the first monster it touches and is gone after a while.
+	static GameObject RockWave() {
+		GameObject wave = Prefab("RockWave");
+		wave.AddComponent<BoxCollider>();
+		DamageSenderForBalisticScript rock = wave.AddComponent<DamageSenderForBalisticScript>();
+		rock.isAI = false;
+		rock.colliderTag = "Enemy";
+		rock.weaponDamage = 100f;
+		rock.weaponKind = "RockWave";
+		rock.isDestroyedAtferHit = true;
+		DestroyerScript destroyer = wave.AddComponent<DestroyerScript>();
+		destroyer.autoDestroy = true;
+		destroyer.timerForAutoDestroy = 3f;
+		return wave;
 	}
 
 	static GameObject ClearGUI(GameObject loadingPage) {

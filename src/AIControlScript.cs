@@ -68,7 +68,12 @@ public class AIControlScript : MonoBehaviour {
 			loopMotionDash = false;
 			timeToNextAction -= Time.deltaTime;
 			if (timeToNextAction <= 0) {
+				// An attack's swing turns the sword effect on until the next action.
+				gameObject.SendMessage("SwordEffectOff", SendMessageOptions.DontRequireReceiver);
 				_aiState = Random.Range(0, 2) == 0 ? AIState.Attacking : AIState.Blocking;
+				if (_aiState == AIState.Attacking) {
+					gameObject.SendMessage("SwordEffectOn", SendMessageOptions.DontRequireReceiver);
+				}
 				timeToNextAction = intervalToNextAction + Random.Range(-intervalRangeOfAction, intervalRangeOfAction);
 			}
 		}
@@ -125,8 +130,11 @@ public class AIControlScript : MonoBehaviour {
 		}
 		_aiState = AIState.Dead;
 		dashNow = false;
-		// Nothing touches a dead monster any more.
+		// Nothing touches a dead monster any more, and its blade hurts no one.
 		collider.enabled = false;
+		foreach (DamageSenderForBalisticScript weapon in GetComponentsInChildren<DamageSenderForBalisticScript>()) {
+			weapon.collider.enabled = false;
+		}
 		gameMaster.SendMessage("DecreaseNumberOfMob", SendMessageOptions.DontRequireReceiver);
 		gameMaster.SendMessage("RecordKills", SendMessageOptions.DontRequireReceiver);
 		gameMaster.SendMessage("RecordScoreFormMonsterKilling", score, SendMessageOptions.DontRequireReceiver);

@@ -55,7 +55,10 @@ public class CharacterControlScript : MonoBehaviour {
 
 	IEnumerator Swing () {
 		_followingState = State.Attacking;
+		// The swing's own start and end turn the sword effect on and off.
+		gameObject.SendMessage("SwordEffectOn", SendMessageOptions.DontRequireReceiver);
 		yield return new WaitForSeconds(swingDuration);
+		gameObject.SendMessage("SwordEffectOff", SendMessageOptions.DontRequireReceiver);
 		if (_followingState == State.Attacking) {
 			_followingState = State.Idle;
 		}

@@ -148,6 +148,7 @@ public class StageTests {
 			Assert.Equal(1, record.kills);
 			Assert.Equal(10, record.scoreFromMob);
 			Assert.Equal(1, EncryptedPlayerPrefs.GetInt("orcKillCount"));
+			Assert.False(footman.GetComponentsInChildren<DamageSenderForBalisticScript>()[0].collider.enabled);
 			g.Do("wait 1");
 			Assert.False(footman);
 
@@ -171,12 +172,19 @@ public class StageTests {
 			Assert.False(ai.dashNow);
 
 			EffectControlScript effect = TestGame.Get<EffectControlScript>("Hero");
-			g.Do("send AttackBtn OnClick", "send Hero SwordEffectOn");
+			g.Do("send AttackBtn OnClick", "wait 0.1");
 			Assert.Equal(CharacterControlScript.State.Attacking, TestGame.Get<CharacterControlScript>("Hero")._followingState);
 			Assert.True(effect.swingEffect);
-			g.Do("wait 0.6");
+			g.Do("wait 0.5");
 			Assert.Equal(CharacterControlScript.State.Idle, TestGame.Get<CharacterControlScript>("Hero")._followingState);
 			Assert.False(effect.swingEffect);
+
+			// A monster within reach swings now and then, the effect on only while it does.
+			EffectControlScript monsterEffect = ai.GetComponent<EffectControlScript>();
+			for (int i = 0; i < 3000 && ai._aiState != AIControlScript.AIState.Attacking; i++) Host.Frame();
+			Assert.True(monsterEffect.swingEffect);
+			for (int i = 0; i < 3000 && ai._aiState == AIControlScript.AIState.Attacking; i++) Host.Frame();
+			Assert.False(monsterEffect.swingEffect);
 		}
 	}
 
@@ -207,9 +215,15 @@ public class StageTests {
 			g.Do("hit MonsterWeapon Hero", "hit HealingPotion(Clone) Hero", "wait 0.04");
 			Assert.Equal(90f, TestGame.Get<HealthForNGUIScript>("Hero").currentHP);
 			SkillRockWaveScript skill = TestGame.Get<SkillRockWaveScript>("Hero");
-			skill.restTime = 20f;
+			g.Do("send Skill01Button OnClick", "send Skill01Button OnClick");
+			GameObject wave = Assert.Single(Host.SceneObjects(), go => go.name == "RockWave(Clone)");
+			Assert.Equal(26f, wave.transform.position.x, 3);
 			g.Do("hit CoolTimePotion(Clone) Hero");
 			Assert.Equal(15f, skill.restTime, 1);
+			GameObject spearman = Alive("Spearman(Clone)")[0];
+			g.Do("hit RockWave(Clone) Spearman(Clone)", "wait 0.04");
+			Assert.Equal(0f, spearman.GetComponent<HealthForNGUIScript>().currentHP);
+			Assert.False(wave);
 			g.Do("hit ObstaclePotion(Clone) Hero", "wait 1.5");
 			Assert.Equal(0.5f, TestGame.Get<UISlider>("ObstacleLifeBar").value, 1);
 			g.Do("wait 2");
