@@ -19,6 +19,16 @@ public static partial class Scenes {
 
 	static float[] Floats(params float[] values) { return values; }
 
+	// A weapon that hurts what carries the tag when it touches it.
+	static DamageSenderForBalisticScript Weapon(GameObject go, bool isAI, string tag, float damage, string kind) {
+		DamageSenderForBalisticScript weapon = go.AddComponent<DamageSenderForBalisticScript>();
+		weapon.isAI = isAI;
+		weapon.colliderTag = tag;
+		weapon.weaponDamage = damage;
+		weapon.weaponKind = kind;
+		return weapon;
+	}
+
 	// A character that weapons can touch, with its health and floating HP bar.
 	static GameObject Character(GameObject go, string tag, HealthForNGUIScript.TypeOfChar type, GameObject hpBar, GameObject damageLabel) {
 		go.tag = tag;
@@ -184,10 +194,7 @@ public static partial class Scenes {
 		dash._dashEffect = Make("DashTrail", m).AddComponent<TrailRenderer>();
 		GameObject weapon = Make("MonsterWeapon", m);
 		weapon.AddComponent<BoxCollider>();
-		DamageSenderForBalisticScript blade = weapon.AddComponent<DamageSenderForBalisticScript>();
-		blade.colliderTag = "Player";
-		blade.weaponDamage = 35f;
-		blade.weaponKind = "Blade";
+		Weapon(weapon, true, "Player", 35f, "Blade");
 		m.AddComponent<CoinDropScript>();
 		m.AddComponent<InstantItemDropScript>();
 		m.AddComponent<DestroyMeshAndMaterialScript>();
@@ -236,11 +243,7 @@ public static partial class Scenes {
 		}
 		GameObject weapon = Make("HeroWeapon", hero);
 		weapon.AddComponent<BoxCollider>();
-		DamageSenderForBalisticScript sword = weapon.AddComponent<DamageSenderForBalisticScript>();
-		sword.isAI = false;
-		sword.colliderTag = "Enemy";
-		sword.weaponDamage = 50f;
-		sword.weaponKind = "Sword";
+		Weapon(weapon, false, "Enemy", 50f, "Sword");
 		return hero;
 	}
 
@@ -248,12 +251,7 @@ public static partial class Scenes {
 	static GameObject RockWave() {
 		GameObject wave = Prefab("RockWave");
 		wave.AddComponent<BoxCollider>();
-		DamageSenderForBalisticScript rock = wave.AddComponent<DamageSenderForBalisticScript>();
-		rock.isAI = false;
-		rock.colliderTag = "Enemy";
-		rock.weaponDamage = 100f;
-		rock.weaponKind = "RockWave";
-		rock.isDestroyedAtferHit = true;
+		Weapon(wave, false, "Enemy", 100f, "RockWave").isDestroyedAtferHit = true;
 		DestroyerScript destroyer = wave.AddComponent<DestroyerScript>();
 		destroyer.autoDestroy = true;
 		destroyer.timerForAutoDestroy = 3f;
@@ -297,11 +295,7 @@ public static partial class Scenes {
 		GameObject groundHit = Prefab("GroundHitEffect");
 		groundHit.AddComponent<ParticleSystem>();
 		destroyer.groundHitEffect = groundHit;
-		DamageSenderForBalisticScript rock = meteor.AddComponent<DamageSenderForBalisticScript>();
-		rock.colliderTag = "Player";
-		rock.weaponDamage = 30f;
-		rock.isUnblockable = true;
-		rock.weaponKind = "Meteor";
+		Weapon(meteor, true, "Player", 30f, "Meteor").isUnblockable = true;
 	}
 
 	static void ResultPanel() {
