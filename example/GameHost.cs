@@ -52,6 +52,11 @@ public static class GameHost {
 		case "drag":
 		case "release":
 			GameObject bar = GameObject.Find(name);
+			if (command == "drag" && bar != null && bar.GetComponent<UIDraggablePanel>() != null) {
+				Vector3 at = bar.transform.localPosition;
+				bar.transform.localPosition = new Vector3(float.Parse(words[2], CultureInfo.InvariantCulture), at.y, at.z);
+				return "";
+			}
 			if (bar == null || bar.GetComponent<UIScrollBar>() == null) return "no scroll bar named " + name;
 			UIScrollBar scrollBar = bar.GetComponent<UIScrollBar>();
 			if (command == "drag") scrollBar.value = float.Parse(words[2], CultureInfo.InvariantCulture);

@@ -123,6 +123,7 @@ public static partial class Scenes {
 		checker.uiRoot = uiRoot;
 		checker.DecreaseAGameCoin = Label("DecreaseAGameCoin", start, "-1 BBQ", false).gameObject;
 		start.AddComponent<DisplayLoadingPageScript>().loadingScreen = loading;
+		start.AddComponent<StageManagerScript>();
 
 		EquipmentShop(uiRoot);
 		UpgradeShop(uiRoot);

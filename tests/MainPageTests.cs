@@ -84,6 +84,29 @@ public class MainPageTests {
 	}
 
 	[Fact]
+	public void StartPlaysTheCentredCardsCheckpointAtFullHPUpToTheLastLevelReached() {
+		using (TestGame g = new TestGame()) {
+			// As after a defeat at Stage 2: its HP saved at 0, the score at its beginning kept.
+			EncryptedPlayerPrefs.SetInt("myFinalLevel", 1);
+			EncryptedPlayerPrefs.SetInt("currentLevel", 1);
+			EncryptedPlayerPrefs.SetFloat("currentHP", 0f);
+			EncryptedPlayerPrefs.SetInt("highestScoreAtBeginOf1", 1140);
+			g.ToStagePlay();
+			Assert.Contains("LevelNumber: Stage 1", g.Screen());
+			g.Do("hit MonsterWeapon Hero");
+			Assert.Equal(65f, TestGame.Get<HealthForNGUIScript>("Hero").currentHP);
+
+			// The third card is past the last level reached, so it plays Stage 2.
+			GameHost.Start(g.prefs);
+			g.ToMainPage();
+			g.StartAt(2);
+			Assert.Contains("LevelNumber: Stage 2", g.Screen());
+			Assert.Contains("StageScore: 1,140", g.Screen());
+			Assert.Equal(100f, TestGame.Get<HealthForNGUIScript>("Hero").currentHP);
+		}
+	}
+
+	[Fact]
 	public void EquipmentShopLocksBuysAndEquipsOnePerKind() {
 		using (TestGame g = new TestGame()) {
 			g.ToMainPage();
@@ -316,8 +339,7 @@ public class MainPageTests {
 			g.Do("wait 0.5");
 			Assert.Equal(1.1f, TestGame.Find("StageCard1").transform.localScale.x, 2);
 			Assert.Equal(1f, TestGame.Find("StageCard2").transform.localScale.x, 2);
-			TestGame.Find("StageDraggablePanel").transform.localPosition = new Vector3(-200f, 0f, 0f);
-			g.Do("wait 1");
+			g.Do("drag StageDraggablePanel -200", "wait 1");
 			Assert.Equal(1f, TestGame.Find("StageCard1").transform.localScale.x, 2);
 			Assert.Equal(1.1f, TestGame.Find("StageCard2").transform.localScale.x, 2);
 		}

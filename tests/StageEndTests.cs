@@ -39,11 +39,10 @@ public class StageEndTests {
 	[Fact]
 	public void ContinueCostGrowsEveryThreeLevelsAndIsOnlyOfferedWhenGoldCoversIt() {
 		using (TestGame g = new TestGame()) {
-			EncryptedPlayerPrefs.SetInt("currentLevel", 4);
-			EncryptedPlayerPrefs.SetFloat("currentHP", 100f);
+			EncryptedPlayerPrefs.SetInt("myFinalLevel", 4);
 			g.ToMainPage();
 			EncryptedPlayerPrefs.SetInt("totalAmountOfGold", 600);
-			g.Do("send StartBtn CheckGameCoin", "wait 5");
+			g.StartAt(4);
 			KillHero(g);
 			Assert.Contains("ContinueCost: -600", g.Screen());
 			g.Do("send DeclineBtn OnClick", "wait 2");
@@ -52,11 +51,10 @@ public class StageEndTests {
 			Assert.Equal(3, EncryptedPlayerPrefs.GetInt("totalAmountOfHitsInThisGame"));
 			Assert.Equal(0f, EncryptedPlayerPrefs.GetFloat("currentHP"));
 
-			EncryptedPlayerPrefs.SetFloat("currentHP", 100f);
 			GameHost.Start(g.prefs);
 			g.ToMainPage();
 			EncryptedPlayerPrefs.SetInt("totalAmountOfGold", 599);
-			g.Do("send StartBtn CheckGameCoin", "wait 5");
+			g.StartAt(4);
 			KillHero(g);
 			Assert.DoesNotContain("ContinueCost", g.Screen());
 			Assert.Contains("GameOverText: Defeated...", g.Screen());

@@ -12,19 +12,19 @@ public class StageTests {
 		g.Do("hit HeroWeapon " + monster, "hit HeroWeapon " + monster, "wait 0.1");
 	}
 
-	// A new run that starts at that level, the hero's health carried over in full.
+	// A new run from the checkpoint of that level, reached before.
 	static void AtLevel(TestGame g, int level) {
-		EncryptedPlayerPrefs.SetInt("currentLevel", level);
-		EncryptedPlayerPrefs.SetFloat("currentHP", 100f);
+		EncryptedPlayerPrefs.SetInt("myFinalLevel", level);
 		GameHost.Start(g.prefs);
-		g.ToStagePlay();
+		g.ToMainPage();
+		g.StartAt(level);
 	}
 
 	[Fact]
 	public void StagePlacesTheHeroShowsTheLevelAndReadyThenPlaysAndPauseToggles() {
 		using (TestGame g = new TestGame()) {
 			g.ToMainPage();
-			g.Do("send StartBtn CheckGameCoin", "wait 2");
+			g.StartAt(0, "wait 2");
 			Assert.Contains("LevelNumber: Stage 1", g.Screen());
 			Assert.True(TestGame.Find("Hero").activeSelf);
 			Assert.DoesNotContain("ReadySignal", g.Screen());
@@ -162,7 +162,7 @@ public class StageTests {
 	public void SwingAndDashEffectsFollowTheirStates() {
 		using (TestGame g = new TestGame()) {
 			g.ToMainPage();
-			g.Do("send StartBtn CheckGameCoin");
+			g.StartAt(0, "");
 			for (int i = 0; i < 500 && Alive("Footman(Clone)").Length == 0; i++) Host.Frame();
 			AIControlScript ai = Alive("Footman(Clone)")[0].GetComponent<AIControlScript>();
 			g.Do("wait 0.04");
@@ -253,15 +253,13 @@ public class StageTests {
 	[Fact]
 	public void HudShowsTimeGoldAndScore() {
 		using (TestGame g = new TestGame()) {
-			EncryptedPlayerPrefs.SetInt("currentLevel", 1);
-			EncryptedPlayerPrefs.SetFloat("currentHP", 100f);
 			g.ToMainPage();
 			EncryptedPlayerPrefs.SetInt("totalAmountOfGoldInThisGame", 700);
-			EncryptedPlayerPrefs.SetInt("totalAmountOfScoreInThisGame", 300);
-			g.Do("send StartBtn CheckGameCoin", "wait 5", "hit HeroWeapon Footman(Clone)", "hit HeroWeapon Footman(Clone)", "hit HeroWeapon Footman(Clone)", "wait 0.1");
+			g.StartAt(0);
+			g.Do("hit HeroWeapon Footman(Clone)", "hit HeroWeapon Footman(Clone)", "wait 0.1");
 			Assert.Matches("Time: 00:0[0-9]\\.[0-9]", g.Screen());
 			Assert.Contains("StageGold: 700", g.Screen());
-			Assert.Contains("StageScore: 310", g.Screen());
+			Assert.Contains("StageScore: 10", g.Screen());
 		}
 	}
 

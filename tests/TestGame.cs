@@ -35,7 +35,12 @@ public class TestGame : IDisposable {
 	// From the main page's start button to the first stage's play.
 	public void ToStagePlay() {
 		ToMainPage();
-		Do("send StartBtn CheckGameCoin", "wait 5");
+		StartAt(0);
+	}
+
+	// The start touch with the stage card of that level centred, then the wait to its play.
+	public void StartAt(int level, string wait = "wait 5") {
+		Do("drag StageDraggablePanel " + (-200 * level), "send StartBtn CheckGameCoin", wait);
 	}
 
 	public void Dispose() {
