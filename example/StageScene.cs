@@ -62,6 +62,9 @@ public static partial class Scenes {
 		gm.AddComponent<LevelBalancerScript>().LevelBalancerTXT = Text("LevelBalance.txt");
 		gm.AddComponent<NotificationForInGameScript>();
 
+		// The second stage scene is a protecting mission: the client comes beside the hero and the
+		// monsters go for the nearer of the two.
+		procedure.protectingMission = spawner.twoTargets = Host.scene == stages[1];
 		record.minClearTime = 30;
 		record.maxClearTime = 120;
 		record.minNumOfBeaten = 0;
@@ -114,6 +117,8 @@ public static partial class Scenes {
 
 		procedure.mainChracterPrefab = new GameObject[] { Hero(hpBar, damageLabel, obstacle) };
 		GameObject client = Character(At(Make("Client", null, false), 24f, 0f, 2.5f), "ClientCharacter", HealthForNGUIScript.TypeOfChar.ClientCharacter, hpBar, damageLabel);
+		// The client takes hits and dies as the hero does, but stays where it is placed.
+		client.AddComponent<CharacterControlScript>().moveSpeed = 0f;
 		HealingByInstantItemScript clientHealing = client.AddComponent<HealingByInstantItemScript>();
 		clientHealing.effect = Effect("ClientTakenEffect", client);
 		clientHealing.effect_healing = Effect("ClientHealingEffect", client);

@@ -37,6 +37,32 @@ public class StageEndTests {
 	}
 
 	[Fact]
+	public void OnTheProtectingStageTheClientTakesHitsItsDeathEndsThePlayAndItsHPCountsInTheClear() {
+		using (TestGame g = new TestGame()) {
+			g.ToMainPage();
+			g.StartAt(0, "wait 5", "StageBG2");
+			HealthForNGUIScript hero = TestGame.Get<HealthForNGUIScript>("Hero"), client = TestGame.Get<HealthForNGUIScript>("Client");
+			Assert.True(hero.gameObject.activeSelf && client.gameObject.activeSelf);
+			g.Do("hit MonsterWeapon Client", "hit MonsterWeapon Client", "hit MonsterWeapon Client", "wait 4.5");
+			Assert.Contains("ContinueCost: -300", g.Screen());
+			g.Do("send ReviveBtn OnClick");
+			Assert.Equal(100f, client.currentHP);
+
+			TestGame.Get<InstantItemPropertyScript>("GameMaster").probOfHealingPotionInEachStage[0] = 9999;
+			g.Do("hit MonsterWeapon Client", "hit MonsterWeapon Hero");
+			Assert.Contains("DamageLabel(Clone): -35", g.Screen());
+			ClearStageOne(g);
+			g.Do("hit HealingPotion(Clone) Hero", "wait 5");
+			Assert.Equal(90f, hero.currentHP);
+			Assert.Equal(90f, client.currentHP);
+			Assert.Equal(5, TestGame.Get<InGameRecordScript>("GameMaster").myNumOfBeaten);
+			// The clear score adds up to 100 for the hero's HP and up to 200 for the client's.
+			Assert.Equal(TestGame.Get<InGameRecordScript>("GameMaster").percentScore * 10 + 90 + 180, TestGame.Get<InGameRecordScript>("GameMaster").scoreByClear);
+			Assert.Equal(90f, EncryptedPlayerPrefs.GetFloat("currentHPOfPrincess"));
+		}
+	}
+
+	[Fact]
 	public void ContinueCostGrowsEveryThreeLevelsAndIsOnlyOfferedWhenGoldCoversIt() {
 		using (TestGame g = new TestGame()) {
 			EncryptedPlayerPrefs.SetInt("myFinalLevel", 4);

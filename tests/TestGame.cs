@@ -38,8 +38,10 @@ public class TestGame : IDisposable {
 		StartAt(0);
 	}
 
-	// The start touch with the stage card of that level centred, then the wait to its play.
-	public void StartAt(int level, string wait = "wait 5") {
+	// The start touch with the stage card of that level centred, then the wait to its play; the
+	// loading page picks that stage scene.
+	public void StartAt(int level, string wait = "wait 5", string stage = "StageBG1") {
+		Get<LoadingPageScript>("LoadingScreen").listOfBG = new string[] { stage };
 		Do("drag StageDraggablePanel " + (-200 * level), "send StartBtn CheckGameCoin", wait);
 	}
 
