@@ -55,9 +55,10 @@ public class StageEndTests {
 			g.Do("hit HealingPotion(Clone) Hero", "wait 5");
 			Assert.Equal(90f, hero.currentHP);
 			Assert.Equal(90f, client.currentHP);
-			Assert.Equal(5, TestGame.Get<InGameRecordScript>("GameMaster").myNumOfBeaten);
+			InGameRecordScript record = TestGame.Get<InGameRecordScript>("GameMaster");
+			Assert.Equal(5, record.myNumOfBeaten);
 			// The clear score adds up to 100 for the hero's HP and up to 200 for the client's.
-			Assert.Equal(TestGame.Get<InGameRecordScript>("GameMaster").percentScore * 10 + 90 + 180, TestGame.Get<InGameRecordScript>("GameMaster").scoreByClear);
+			Assert.Equal(record.percentScore * 10 + 90 + 180, record.scoreByClear);
 			Assert.Equal(90f, EncryptedPlayerPrefs.GetFloat("currentHPOfPrincess"));
 		}
 	}
