@@ -66,15 +66,15 @@ public static partial class Scenes {
 		return new TextAsset(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Data", file)));
 	}
 
-	// The loading page: fades in, then picks a stage scene and fills its bar while it loads.
-	static GameObject LoadingPage(bool active) {
+	// The loading page: fades in, then picks one of listOfBG and fills its bar while it loads.
+	static GameObject LoadingPage(bool active, string[] listOfBG) {
 		GameObject page = Panel("LoadingScreen", null, active);
 		Label("LoadingText", page, "Loading...");
 		UISlider bar = Make("LoadingBar", page, false).AddComponent<UISlider>();
 		bar.foreground = Make("LoadingBarForeground", bar.gameObject).transform;
 		LoadingPageScript loading = page.AddComponent<LoadingPageScript>();
 		loading._loadingBar = bar;
-		loading.listOfBG = stages;
+		loading.listOfBG = listOfBG;
 		return page;
 	}
 
@@ -114,7 +114,7 @@ public static partial class Scenes {
 
 		GameObject exit = Button("ExitBtn", uiRoot);
 		exit.AddComponent<ExitGameScript>();
-		GameObject loading = LoadingPage(false);
+		GameObject loading = LoadingPage(false, stages);
 		GameObject start = Button("StartBtn", uiRoot);
 		GameCoinCheckerScript checker = start.AddComponent<GameCoinCheckerScript>();
 		checker.startBtn = start;

@@ -137,7 +137,8 @@ public static partial class Scenes {
 		procedure.gameOverGUI = Make("GameOverGUI");
 		Label("GameOverText", procedure.gameOverGUI, "Defeated...");
 		procedure.victorySignalGUI = Label("VictorySignal", null, "Victory!").gameObject;
-		procedure.clearGUI = ClearGUI(LoadingPage(false));
+		// The next level stays in this kind of stage: a protecting one reads the client's saved HP.
+		procedure.clearGUI = ClearGUI(LoadingPage(false, new string[] { Host.scene }));
 		GameObject recordGUI = Make("RecordGUI", null, false);
 		gm.AddComponent<EnableObjectScript>().theObject = new GameObject[] { recordGUI };
 		GetRecordScript records = recordGUI.AddComponent<GetRecordScript>();

@@ -64,6 +64,22 @@ public class StageEndTests {
 	}
 
 	[Fact]
+	public void AProtectingRunGoesOnToTheProtectingStageWithTheClientAtItsHPFromTheClear() {
+		using (TestGame g = new TestGame()) {
+			g.ToMainPage();
+			g.StartAt(0, "wait 5", "StageBG2");
+			g.Do("hit MonsterWeapon Client");
+			ClearStageOne(g);
+			g.Do("wait 16");
+			Assert.Equal("StageBG2", Host.scene);
+			Assert.Contains("LevelNumber: Stage 2", g.Screen());
+			Assert.Equal(65f, TestGame.Get<HealthForNGUIScript>("Client").currentHP);
+			Assert.Equal("", g.Do("hit HeroWeapon Footman(Clone)", "wait 2"));
+			Assert.DoesNotContain("Continue?", g.Screen());
+		}
+	}
+
+	[Fact]
 	public void ContinueCostGrowsEveryThreeLevelsAndIsOnlyOfferedWhenGoldCoversIt() {
 		using (TestGame g = new TestGame()) {
 			EncryptedPlayerPrefs.SetInt("myFinalLevel", 4);
@@ -108,7 +124,7 @@ public class StageEndTests {
 			g.Do("wait 2");
 			Assert.Matches("NextLevelCountdown: To the next level in  [1-3] Seconds?\\.", g.Screen());
 			g.Do("wait 6");
-			Assert.Contains(Host.scene, Scenes.stages);
+			Assert.Equal("StageBG1", Host.scene);
 			Assert.Contains("LevelNumber: Stage 2", g.Screen());
 			Assert.Contains("CheckpointNotice: Stage 2  Checkpoint Unlocked!", g.Screen());
 			Assert.Equal(1, EncryptedPlayerPrefs.GetInt("myFinalLevel"));
