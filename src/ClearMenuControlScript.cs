@@ -34,6 +34,7 @@ public class ClearMenuControlScript : MonoBehaviour
      /// <summary>
      /// Every frame this starts a fresh coroutine for the current state, so each state handler runs
      /// once per frame until it changes _state; waits inside a handler do not block the loop.
+     /// LoadNextLevel is started once, and the loop ends there.
      /// </summary>
      IEnumerator ClearMenuFSM()
     {
@@ -51,7 +52,7 @@ public class ClearMenuControlScript : MonoBehaviour
 
                 case State.LoadNextLevel:
                     StartCoroutine(LoadNextLevel());
-                    break;
+                    yield break;
             }
 
             yield return 0;
@@ -138,7 +139,6 @@ public class ClearMenuControlScript : MonoBehaviour
 
     private IEnumerator LoadNextLevel()
     {
-        // LoadNextLevel is started again every frame, so DismissIt and ShowLoading repeat.
         DismissIt();
         yield return new WaitForSeconds(timeToGoToLoading);
         gameObject.SendMessage("ShowLoading", SendMessageOptions.DontRequireReceiver);

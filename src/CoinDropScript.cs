@@ -195,7 +195,7 @@ public class CoinDropScript : MonoBehaviour {
 
 	/// <summary>
 	/// Weighted pick. For weights [60, 30, 10] the running totals are 60, 90 and 100. A dice of
-	/// 1..60 picks kind 0, 61..90 picks kind 1, and 91..99 picks kind 2.
+	/// 1..60 picks kind 0, 61..90 picks kind 1, and 91..100 picks kind 2.
 	/// </summary>
 	void ChooseCoinKind() {
 		CoinKindProperty ();
@@ -203,10 +203,9 @@ public class CoinDropScript : MonoBehaviour {
 		for (int i = 0; i < probOfEachCoins.Length; i++) {
 			sumOfProbOfCoinKind = sumOfProbOfCoinKind + probOfEachCoins[i];
 		}
-		// The int Random.Range excludes its max, so the dice never equals the total. The last kind
-		// is therefore one point less likely than its weight says. If the weights are all zero,
-		// coinKind keeps its previous value.
-		int dice = Random.Range (1, sumOfProbOfCoinKind);
+		// The int Random.Range excludes its max, so the dice runs from 1 to the total. If the
+		// weights are all zero, coinKind keeps its previous value.
+		int dice = Random.Range (1, sumOfProbOfCoinKind + 1);
 		probRangeOfEachCoins = new int[probOfEachCoins.Length];
 		for (int i = 0; i < probOfEachCoins.Length; i++) {
 			if (i <= 0) {

@@ -71,7 +71,7 @@ public class CoinScript : MonoBehaviour {
 	void SnapToTarget() {
 		float distanceToTarget = Vector3.Distance (transform.position, target.position + offSet);
 		if (allowToSnap) {
-			Vector3 distance = transform.rotation * (target.position + offSet - transform.position) * snapForce;
+			Vector3 distance = (target.position + offSet - transform.position) * snapForce;
 			_rigidbody.velocity = _rigidbody.velocity + distance;
 		}
 		else {
@@ -114,8 +114,8 @@ public class CoinScript : MonoBehaviour {
 			Destroy(gameObject);
 		}
 		if (col.gameObject.tag == "Terrain") {
-			// The check uses <=, so a coin bounces up to maxBounceCount + 1 times.
-			if (bounceCount <= maxBounceCount) {
+			// A coin bounces up to maxBounceCount times.
+			if (bounceCount < maxBounceCount) {
 				Bounce();
 			}
 		}

@@ -123,8 +123,8 @@ public class DestroyMeshAndMaterialScript : MonoBehaviour
 						
 						if(((Transform)allChildren[i]).GetComponent(typeof(ParticleSystemRenderer)).renderer.material)
 						{
-							DestroyImmediate(((ParticleSystemRenderer)((Transform)allChildren[i]).GetComponent<ParticleSystemRenderer>()).renderer.material, true);
 							DestroyImmediate(((ParticleSystemRenderer)((Transform)allChildren[i]).GetComponent<ParticleSystemRenderer>()).renderer.material.mainTexture, true);
+							DestroyImmediate(((ParticleSystemRenderer)((Transform)allChildren[i]).GetComponent<ParticleSystemRenderer>()).renderer.material, true);
 						}
 						
 						((Transform)allChildren[i]).GetComponent<ParticleSystemRenderer>().mesh = null;

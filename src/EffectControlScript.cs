@@ -28,11 +28,12 @@ public class EffectControlScript : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 			
-		// swingEffect is cleared every frame outside Attacking, so a player SmashAttack set by
-		// SwordEffectOn lasts at most until the next Update.
+		// swingEffect is cleared every frame outside Attacking, and for the player outside
+		// SmashAttack too.
 		if(isAI == false)
 		{
-			if(characterControl._followingState != CharacterControlScript.State.Attacking)
+			if(characterControl._followingState != CharacterControlScript.State.Attacking
+				&& characterControl._followingState != CharacterControlScript.State.SmashAttack)
 			{
 				swingEffect = false;
 			}

@@ -10,7 +10,7 @@ public class EquipmentManagerScript : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-		if(EncryptedPlayerPrefs.HasKey(equipedEquipment)){
+		if(EncryptedPlayerPrefs.HasKey(kindOfEquipment)){
 			numOfEquipedEquipment = EncryptedPlayerPrefs.GetInt(kindOfEquipment);
 		}else{
 			numOfEquipedEquipment = numOfDefaultEquipment;

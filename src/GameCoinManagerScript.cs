@@ -250,17 +250,19 @@ public class GameCoinManagerScript : MonoBehaviour {
 	
 	DateTime GetCurrentTime(){
 		// Drops sub-second ticks so this matches times rebuilt from the saved whole-second fields.
-		DateTime dt = new DateTime(DateTime.UtcNow.Year,DateTime.UtcNow.Month,DateTime.UtcNow.Day,DateTime.UtcNow.Hour,DateTime.UtcNow.Minute,DateTime.UtcNow.Second);
+		DateTime now = DateTime.UtcNow;
+		DateTime dt = new DateTime(now.Year,now.Month,now.Day,now.Hour,now.Minute,now.Second);
 		return dt;
 	}
 	
 	void SaveTimeCoinRegened(){
-		EncryptedPlayerPrefs.SetInt("latestRegenYear",DateTime.UtcNow.Year);
-		EncryptedPlayerPrefs.SetInt("latestRegenMonth",DateTime.UtcNow.Month);
-		EncryptedPlayerPrefs.SetInt("latestRegenDay",DateTime.UtcNow.Day);
-		EncryptedPlayerPrefs.SetInt("latestRegenHour",DateTime.UtcNow.Hour);
-		EncryptedPlayerPrefs.SetInt("latestRegenMinute",DateTime.UtcNow.Minute);
-		EncryptedPlayerPrefs.SetInt("latestRegenSecond",DateTime.UtcNow.Second);
+		DateTime now = DateTime.UtcNow;
+		EncryptedPlayerPrefs.SetInt("latestRegenYear",now.Year);
+		EncryptedPlayerPrefs.SetInt("latestRegenMonth",now.Month);
+		EncryptedPlayerPrefs.SetInt("latestRegenDay",now.Day);
+		EncryptedPlayerPrefs.SetInt("latestRegenHour",now.Hour);
+		EncryptedPlayerPrefs.SetInt("latestRegenMinute",now.Minute);
+		EncryptedPlayerPrefs.SetInt("latestRegenSecond",now.Second);
 		
 		// Reads the fields back so the in-memory time matches the stored one to the second.
 		timeCoinRegened = new DateTime(
@@ -300,10 +302,11 @@ public class GameCoinManagerScript : MonoBehaviour {
 		return result;
 	}
 	
-	void OnApplicationPause(){
+	void OnApplicationPause(bool pauseStatus){
 		double time = GetTimeToFullyCharge(timeRemainedForRegen);
-		// A full stock gives zero or less, and then no notification is scheduled.
-		if (time > TimeSpan.Zero.TotalSeconds) {
+		// Only when the app goes away; a full stock gives zero or less, and then no notification
+		// is scheduled.
+		if (pauseStatus && time > TimeSpan.Zero.TotalSeconds) {
 			AndroidNotificationManager.ScheduleLocalNotification("Wandering Mercenary!","BBQ has charged fully! Come back and Play!",(int)GetTimeToFullyCharge(timeRemainedForRegen));
 		}
 	}

@@ -223,6 +223,8 @@ public class InGameProceduleScript : MonoBehaviour {
 		// unlock notice on a new level.
 		gameObject.SendMessage("OnGetMyFinalStageNumber", SendMessageOptions.DontRequireReceiver);
 		yield return new WaitForSeconds(readyDuration);
+		// Only the first of the pairs started during Ready starts the play.
+		if(_inGameRoutine != InGameRoutine.Ready) yield break;
 
 		_inGameRoutine = InGameRoutine.Play;
 		joypadGUI.gameObject.SetActive(true);

@@ -52,8 +52,8 @@ public class InstantItemPropertyScript : MonoBehaviour {
 		sr = new StringReader (txtName.text);
 		string txtSrc = sr.ReadToEnd(); 
 
-		// A trailing newline makes an empty last line, so int.Parse fails on that row.
-		string[] aLine = txtSrc.Split(new char[] { '\n' }); //줄 바꿈 없이 쭉 연결되어 있는 데이터를 다시 라인 별로 나눔
+		// Empty lines, such as the one after a trailing newline, are left out.
+		string[] aLine = txtSrc.Split(new char[] { '\n' }, System.StringSplitOptions.RemoveEmptyEntries); //줄 바꿈 없이 쭉 연결되어 있는 데이터를 다시 라인 별로 나눔
 
 		// This runs to its first yield right away, so the arrays are sized to the line count
 		// before they are filled below.
@@ -114,10 +114,9 @@ public class InstantItemPropertyScript : MonoBehaviour {
 	/// </summary>
 	private void DecideDropping(int prob,Transform trans, int itemKind){
 
-		// Random.Range with ints excludes 10000. The prob >= test lets a rate of 0 still hit 1
-		// time in 10000, and a rate of 9999 or more always drops.
+		// Random.Range with ints excludes 10000, so a rate of 0 never drops and 10000 always does.
 		int _randomDetector = Random.Range(0, 10000);
-		if(prob >= _randomDetector){
+		if(prob > _randomDetector){
 			trans.gameObject.SendMessage("DropInstantItem", itemKind, SendMessageOptions.DontRequireReceiver);
 		}
 	}//end DecideDropping

@@ -142,9 +142,8 @@ public class InstantItemScript : MonoBehaviour {
 		}//end Player tag
 
 		if(col.gameObject.tag == "Terrain"){
-			// With the test <= maxBounceCount, the item bounces maxBounceCount + 1 times, which is
-			// 4 with the default of 3.
-			if(bounceCount <= maxBounceCount){//현재 바운스 적용 횟수가 최대값보다 낮으면
+			// The item bounces maxBounceCount times, 3 with the default.
+			if(bounceCount < maxBounceCount){//현재 바운스 적용 횟수가 최대값보다 낮으면
 				Bounce();//바운스 1회 적용	
 			}		
 		}

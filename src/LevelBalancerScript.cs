@@ -33,9 +33,8 @@ public class LevelBalancerScript : MonoBehaviour
 		sr 					= 	new StringReader(txtName.text);		
 		string 	txtSrc 		= 	sr.ReadToEnd();
 		
-		// Splits on '\n' only, so a '\r' stays on the last column; a trailing newline adds an
-		// empty line that fails float.Parse.
-		string[] aLine		=	txtSrc.Split('\n');
+		// Splits on '\n' only, so a '\r' stays on the last column; empty lines are left out.
+		string[] aLine		=	txtSrc.Split(new char[] { '\n' }, System.StringSplitOptions.RemoveEmptyEntries);
 		
 		// Arrays are sized by line count before filling; InitProperties runs up to its yield right
 		// away.
@@ -55,9 +54,9 @@ public class LevelBalancerScript : MonoBehaviour
 		{	
 			for(int k = 0; k < aLine[i].Split('\t').Length ; k++)
 			{
-				weightOfHP[i]		=	float.Parse(values[i,0]);
-				weightOfDamage[i]	=	float.Parse(values[i,1]);
-				weightOfPoint[i]	=	float.Parse(values[i,2]);
+				weightOfHP[i]		=	float.Parse(values[i,0], System.Globalization.CultureInfo.InvariantCulture);
+				weightOfDamage[i]	=	float.Parse(values[i,1], System.Globalization.CultureInfo.InvariantCulture);
+				weightOfPoint[i]	=	float.Parse(values[i,2], System.Globalization.CultureInfo.InvariantCulture);
 			}
 		}
 		

@@ -63,7 +63,7 @@ public class MissionManagerScript : MonoBehaviour
 		string[] aLine = txtSrc.Split(new char[]
 		{
 			'\n'
-		});
+		}, StringSplitOptions.RemoveEmptyEntries);
 		// InitProperties runs up to its first yield immediately. That allocates the arrays, sized
 		// to the line count, before they are written below.
 		base.StartCoroutine(this.InitProperties(aLine.Length));

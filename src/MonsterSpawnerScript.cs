@@ -179,7 +179,7 @@ public class MonsterSpawnerScript : MonoBehaviour {
         //전체 내용을 한번에 읽어옴.
         string line = sr.ReadToEnd();  
         //&#xA 가 웨이브 구분자다. 즉 web view에 줄넘김이 된다는 뜻. 
-        string[] tempWaveContent = line.Split('\n');
+        string[] tempWaveContent = line.Split(new char[] { '\n' }, System.StringSplitOptions.RemoveEmptyEntries);
         lastWaveNumber = tempWaveContent.Length;
 
         if (!magInit) {
@@ -209,7 +209,7 @@ public class MonsterSpawnerScript : MonoBehaviour {
 
                 // A missing or non-numeric column makes Parse throw. That stops the coroutine and
                 // leaves the stage without waves.
-                degreeOfCondition[i] = float.Parse (splittedData[i,1]);
+                degreeOfCondition[i] = float.Parse (splittedData[i,1], System.Globalization.CultureInfo.InvariantCulture);
 
                 leftMagOfFootman[i] =  int.Parse(splittedData[i,2]);
                 rightMagOfFootman[i] = int.Parse(splittedData[i,3]);

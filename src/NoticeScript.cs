@@ -22,10 +22,12 @@ public class NoticeScript : MonoBehaviour {
 	}
 
     /// <summary>
-    /// Skipping the notice saves "doNotShowAgain" as "true" and loads the scene without waiting.
+    /// Skipping the notice saves "doNotShowAgain" as "true", stops the timed load and loads the
+    /// scene without waiting.
     /// </summary>
     void OnLoadLevelImmediately(){
         EncryptedPlayerPrefs.SetString("doNotShowAgain", "true");
+        StopAllCoroutines();
         StartCoroutine(LoadLevelImmediately(nameOfPage));
 
     }

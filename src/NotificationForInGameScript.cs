@@ -35,12 +35,13 @@ public class NotificationForInGameScript : MonoBehaviour {
 	System.DateTime  GetCurrentTime(){
 		// Rebuilding the time from its parts drops sub-second precision, so comparisons are made
 		// in whole seconds, in UTC.
-		System.DateTime currentTime = new System.DateTime(System.DateTime.UtcNow.Year,
-		System.DateTime.UtcNow.Month,
-		System.DateTime.UtcNow.Day,
-		System.DateTime.UtcNow.Hour,
-		System.DateTime.UtcNow.Minute,
-		System.DateTime.UtcNow.Second);
+		System.DateTime now = System.DateTime.UtcNow;
+		System.DateTime currentTime = new System.DateTime(now.Year,
+		now.Month,
+		now.Day,
+		now.Hour,
+		now.Minute,
+		now.Second);
 
 		return currentTime;
 	}
@@ -53,11 +54,11 @@ public class NotificationForInGameScript : MonoBehaviour {
 		return timeCoinRegened.AddMinutes( lackOfCoin * intervalOfCoinRegen);
 	}
 
-	void OnApplicationPause(){
-		
-		// A notification is scheduled only if full charge is still in the future. The delay is
-		// passed in whole seconds.
-		if(TimeTofullyCharge() > GetCurrentTime()){
+	void OnApplicationPause(bool pauseStatus){
+		GetLastRegenTime();
+		// A notification is scheduled only when the app goes away and full charge is still in the
+		// future. The delay is passed in whole seconds.
+		if(pauseStatus && TimeTofullyCharge() > GetCurrentTime()){
 		timeRemainedToFullCharge = TimeTofullyCharge().Subtract(GetCurrentTime());
         //Send notification for full charge
         AndroidNotificationManager.ScheduleLocalNotification("Wandering Mercenary", "BBQ has charged fully! Come back and Play!", (int) timeRemainedToFullCharge.TotalSeconds);

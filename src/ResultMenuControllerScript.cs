@@ -112,6 +112,8 @@ public class ResultMenuControllerScript : MonoBehaviour {
 		// Tweens the shade to alpha 0.2, leaving a dim layer behind the panel.
 		TweenAlpha.Begin(shade, fadeOutOfShadeDuration, 0.2f);
 		yield return new WaitForSeconds(fadeOutOfShadeDuration);
+		// A copy that finishes after the state has moved on leaves it there.
+		if (_itsState != ItsState.FadeOutScreen) yield break;
 		_itsState = ItsState.ShowMainPanel;
 		yield return 0;
 	}
@@ -121,6 +123,7 @@ public class ResultMenuControllerScript : MonoBehaviour {
 		mainPanel.SetActive(true);
 		TweenAlpha.Begin(mainPanel, fadeInOfMainPanelDuration, 1.1f);
 		yield return new WaitForSeconds(fadeInOfMainPanelDuration);
+		if (_itsState != ItsState.ShowMainPanel) yield break;
 		_itsState = ItsState.UpdateDetailedScores;
 		yield return 0;
 	}
@@ -152,6 +155,7 @@ public class ResultMenuControllerScript : MonoBehaviour {
 		detailedRecords.SetActive(true);
 		TweenAlpha.Begin(detailedRecords, fadeInOfDetailedRecordsDuration, 1.1f);
 		yield return new WaitForSeconds(fadeInOfDetailedRecordsDuration);
+		if (_itsState != ItsState.ShowDetailedRecords) yield break;
 		_itsState = ItsState.ShowTotalScore;
 		yield return 0;
 	}
@@ -183,6 +187,7 @@ public class ResultMenuControllerScript : MonoBehaviour {
 			bestScoreSprite.SetActive(true);
 			yield return new WaitForSeconds(0.3f);
 		}
+		if (_itsState != ItsState.ShowTotalScore) yield break;
 		_itsState = ItsState.ShowOkBtn;
 		yield return 0;
 	}

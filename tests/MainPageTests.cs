@@ -132,6 +132,11 @@ public class MainPageTests {
 			Assert.Contains("Shield1UnlockAt: Stage 2", g.Screen());
 			Assert.DoesNotContain("Weapon1Equipped", g.Screen());
 
+			GameHost.Start(g.prefs);
+			g.ToMainPage();
+			g.Do("open EquipmentShop", "wait 0.1");
+			Assert.Equal(1, TestGame.Get<EquipmentManagerScript>("WeaponManager").numOfEquipedEquipment);
+			Assert.Contains("Weapon1Equipped: Equipped", g.Screen());
 			g.ToStagePlay();
 			Assert.True(TestGame.Find("HeroWeapon1").activeSelf);
 			Assert.False(TestGame.Find("HeroWeapon0").activeSelf);

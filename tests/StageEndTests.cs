@@ -4,6 +4,11 @@ using Xunit;
 
 public class StageEndTests {
 
+	class LoadingCounter : MonoBehaviour {
+		public static int shown;
+		void ShowLoading() { shown++; }
+	}
+
 	static void KillHero(TestGame g) {
 		g.Do("hit MonsterWeapon Hero", "hit MonsterWeapon Hero", "hit MonsterWeapon Hero", "wait 4.5");
 	}
@@ -48,7 +53,7 @@ public class StageEndTests {
 			g.Do("send ReviveBtn OnClick");
 			Assert.Equal(100f, client.currentHP);
 
-			TestGame.Get<InstantItemPropertyScript>("GameMaster").probOfHealingPotionInEachStage[0] = 9999;
+			TestGame.Get<InstantItemPropertyScript>("GameMaster").probOfHealingPotionInEachStage[0] = 10000;
 			g.Do("hit MonsterWeapon Client", "hit MonsterWeapon Hero");
 			Assert.Contains("DamageLabel(Clone): -35", g.Screen());
 			ClearStageOne(g);
@@ -70,7 +75,7 @@ public class StageEndTests {
 			g.StartAt(0, "wait 5", "StageBG2");
 			g.Do("hit MonsterWeapon Client");
 			ClearStageOne(g);
-			g.Do("wait 16");
+			g.Do("wait 14");
 			Assert.Equal("StageBG2", Host.scene);
 			Assert.Contains("LevelNumber: Stage 2", g.Screen());
 			Assert.Equal(65f, TestGame.Get<HealthForNGUIScript>("Client").currentHP);
@@ -109,7 +114,7 @@ public class StageEndTests {
 		using (TestGame g = new TestGame()) {
 			g.ToStagePlay();
 			ClearStageOne(g);
-			// The Ready state's last waits end 2.5 s into play; the clear GUI comes 3 s after.
+			// The clear GUI comes 3 s after the clear.
 			g.Do("wait 5");
 			Assert.Contains("ThreeStarsText: ***", g.Screen());
 			Assert.Contains("BonusGold: + 500", g.Screen());
@@ -121,13 +126,17 @@ public class StageEndTests {
 			// 40 from the three monsters, 1,000 for a full percent score and 100 for the hero's HP.
 			Assert.Equal(1140, EncryptedPlayerPrefs.GetInt("totalAmountOfScoreInThisGame"));
 			Assert.Equal(1140, EncryptedPlayerPrefs.GetInt("bestScoreOfTotal"));
+			LoadingCounter.shown = 0;
+			TestGame.Find("ClearGUI").AddComponent<LoadingCounter>();
 			g.Do("wait 2");
 			Assert.Matches("NextLevelCountdown: To the next level in  [1-3] Seconds?\\.", g.Screen());
 			g.Do("wait 6");
 			Assert.Equal("StageBG1", Host.scene);
+			Assert.Equal(1, LoadingCounter.shown);
 			Assert.Contains("LevelNumber: Stage 2", g.Screen());
 			Assert.Contains("CheckpointNotice: Stage 2  Checkpoint Unlocked!", g.Screen());
 			Assert.Equal(1, EncryptedPlayerPrefs.GetInt("myFinalLevel"));
+			Assert.Equal(1140, EncryptedPlayerPrefs.GetInt("highestScoreAtBeginOf1"));
 		}
 	}
 

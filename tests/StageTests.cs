@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -87,7 +88,10 @@ public class StageTests {
 	[Fact]
 	public void DifficultyFollowsTheLevel() {
 		using (TestGame g = new TestGame()) {
-			AtLevel(g, 3);
+			// A phone whose decimal comma reads the table's 0.3 all the same.
+			CultureInfo culture = CultureInfo.CurrentCulture;
+			CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+			try { AtLevel(g, 3); } finally { CultureInfo.CurrentCulture = culture; }
 			GameObject footman = Alive("Hyena(Clone)")[0];
 			Assert.Equal(130f, footman.GetComponent<HealthForNGUIScript>().maxHP, 3);
 			AIControlScript ai = footman.GetComponent<AIControlScript>();
@@ -193,15 +197,15 @@ public class StageTests {
 		using (TestGame g = new TestGame()) {
 			g.ToStagePlay();
 			InstantItemPropertyScript items = TestGame.Get<InstantItemPropertyScript>("GameMaster");
-			items.probOfHealingPotionInEachStage[0] = 9999;
-			items.probOfDecreasingCoolTimePotionInEachStage[0] = 9999;
-			items.probOfMakingObstaclesPotionInEachStage[0] = -1;
+			items.probOfHealingPotionInEachStage[0] = 10000;
+			items.probOfDecreasingCoolTimePotionInEachStage[0] = 10000;
+			items.probOfMakingObstaclesPotionInEachStage[0] = 0;
 			Kill(g, "Footman(Clone)");
 			g.Do("wait 0.1");
 			Assert.Null(TestGame.Find("ObstaclePotion(Clone)"));
-			items.probOfHealingPotionInEachStage[0] = -1;
-			items.probOfDecreasingCoolTimePotionInEachStage[0] = -1;
-			items.probOfMakingObstaclesPotionInEachStage[0] = 9999;
+			items.probOfHealingPotionInEachStage[0] = 0;
+			items.probOfDecreasingCoolTimePotionInEachStage[0] = 0;
+			items.probOfMakingObstaclesPotionInEachStage[0] = 10000;
 			Kill(g, "Footman(Clone)");
 			Assert.Single(Host.SceneObjects(), go => go.name == "HealingPotion(Clone)");
 			Assert.Single(Host.SceneObjects(), go => go.name == "ObstaclePotion(Clone)");

@@ -11,7 +11,13 @@ using Xunit;
 public class TestGame : IDisposable {
 	public readonly string prefs = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N") + ".json");
 
-	public TestGame() { GameHost.Start(prefs); }
+	// What the engine logs as errors, such as an exception that stops a coroutine.
+	readonly StringWriter errors = new StringWriter();
+
+	public TestGame() {
+		Console.SetError(errors);
+		GameHost.Start(prefs);
+	}
 
 	public string Do(params string[] commands) {
 		string answer = "";
@@ -48,5 +54,6 @@ public class TestGame : IDisposable {
 	public void Dispose() {
 		Host.Reset();
 		File.Delete(prefs);
+		Assert.Equal("", errors.ToString());
 	}
 }

@@ -199,6 +199,12 @@ namespace UnityEngine {
 			return c;
 		}
 
+		internal static void StopCoroutines(MonoBehaviour owner) {
+			foreach (Coroutine c in coroutines) {
+				if (c.owner == owner) c.done = true;
+			}
+		}
+
 		static void Step(Coroutine c) {
 			try {
 				if (!c.routine.MoveNext()) {

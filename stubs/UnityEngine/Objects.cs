@@ -192,6 +192,7 @@ namespace UnityEngine {
 	public class MonoBehaviour : Behaviour {
 		// Runs the coroutine at once up to its first yield.
 		public Coroutine StartCoroutine(IEnumerator routine) { return Host.StartCoroutine(this, routine); }
+		public void StopAllCoroutines() { Host.StopCoroutines(this); }
 	}
 
 	public sealed class Transform : Component {
