@@ -256,13 +256,7 @@ public class GameCoinManagerScript : MonoBehaviour {
 	}
 	
 	void SaveTimeCoinRegened(){
-		DateTime now = DateTime.UtcNow;
-		EncryptedPlayerPrefs.SetInt("latestRegenYear",now.Year);
-		EncryptedPlayerPrefs.SetInt("latestRegenMonth",now.Month);
-		EncryptedPlayerPrefs.SetInt("latestRegenDay",now.Day);
-		EncryptedPlayerPrefs.SetInt("latestRegenHour",now.Hour);
-		EncryptedPlayerPrefs.SetInt("latestRegenMinute",now.Minute);
-		EncryptedPlayerPrefs.SetInt("latestRegenSecond",now.Second);
+		SaveLatestTime(DateTime.UtcNow);
 		
 		// Reads the fields back so the in-memory time matches the stored one to the second.
 		timeCoinRegened = new DateTime(
